@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.GameMain.Scripts.Animation
+{
+    class Test
+    {
+    }
+}

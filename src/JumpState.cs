@@ -1,0 +1,13 @@
+using GameFramework.DataTable;
+using GameFramework.Fsm;
+using GameFramework;
+
+namespace ThreeKingdomsZhaoyun
+{
+    /// <summary>
+    /// A state that adds nothing to the base FsmState.
+    /// </summary>
+    public class JumpState : FsmState<Player>
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using GameFramework;
+using GameFramework.Event;
+
+namespace ThreeKingdomsZhaoyun
+{
+    /// <summary>
+    /// 角色攻击1事件
+    /// </summary>
+    public class PlayerAttack1EventArgs : GameEventArgs
+    {
+        /// <summary>
+        /// 事件编号。
+        /// </summary>
+        public static readonly int EventId = typeof(PlayerAttack1EventArgs).GetHashCode();
+
+        public override void Clear()
+        {
+        }
+        
+        public override int Id
+        {
+            get { return EventId; }
+        }
+    }
+}

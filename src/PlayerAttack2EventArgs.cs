@@ -1,0 +1,25 @@
+using GameFramework;
+using GameFramework.Event;
+
+namespace ThreeKingdomsZhaoyun
+{
+    /// <summary>
+    /// The event carries no data; only its id matters to subscribers.
+    /// </summary>
+    public class PlayerAttack2EventArgs : GameEventArgs
+    {
+        /// <summary>
+        /// 事件编号。
+        /// </summary>
+        public static readonly int EventId = typeof(PlayerAttack2EventArgs).GetHashCode();
+        
+        public override void Clear()
+        {
+        }
+
+        public override int Id
+        {
+            get { return EventId; }
+        }
+    }
+}
