@@ -11,7 +11,7 @@ namespace ThreeKingdomsZhaoyun
             // The app counts as free when the AppVersion data node is the string "0".
             return "0".Equals((string)GameEntry.DataNode.GetData<VarString>("AppVersion"));
         }
-        private static AndroidJavaObject GetAndroidJavaObject()
+        internal static AndroidJavaObject GetAndroidJavaObject()
         {
             if (_currentActivity == null)
             {

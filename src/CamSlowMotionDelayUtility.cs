@@ -1,4 +1,3 @@
-using GameFramework.Resource;
 using UnityEngine;
 
 namespace ThreeKingdomsZhaoyun

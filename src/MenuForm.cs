@@ -1,7 +1,6 @@
 using GameFramework.DataTable;
 using GameFramework.Event;
-using GameFramework.Resource;
-using GameFramework.Sound;
+using GameFramework;
 using PublicComponentCenter;
 using UnityEngine;
 using UnityEngine.UI;

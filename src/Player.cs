@@ -3,7 +3,6 @@ using GameFramework;
 using GameFramework.Event;
 using GameFramework.Fsm;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityGameFramework.Runtime;
 
@@ -44,6 +43,10 @@ namespace ThreeKingdomsZhaoyun
         /// </summary>
         private void InitFsm()
         {
+            // 实体被对象池复用时，先销毁上次显示时创建的状态机
+            GameEntry.Fsm.DestroyFsm<Player>();
+            GameEntry.Fsm.CreateFsm(this, new AttackedState(), new DeathState(), new JumpState(), new Skill1State(),
+                new Skill2State());
         }
         
         /// <summary>
@@ -68,7 +71,7 @@ namespace ThreeKingdomsZhaoyun
         {
             get
             {
-                return 0f;
+                return PlayerData.MoveSpeed;
             }
         }
         
@@ -415,6 +418,11 @@ namespace ThreeKingdomsZhaoyun
         /// <param name="stageProperty"></param>
         public void AddProperty(StagePropertyType stageProperty)
         {
+            stagePropertyType = stageProperty;
+            if (stageProperty == StagePropertyType.SlowDown)
+            {
+                GameEntry.Event.Fire(this, ReferencePool.Acquire<PlayerSlowDownEventArgs>());
+            }
         }
 
         private IEnumerator WaitToDie()

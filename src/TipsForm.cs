@@ -1,4 +1,3 @@
-using GameFramework.Resource;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using GameFramework.Event;
-using GameFramework.Resource;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

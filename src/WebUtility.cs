@@ -1,5 +1,3 @@
-using GameFramework.DataNode;
-using GameFramework.WebRequest;
 using LitJson;
 using System;
 using UnityEngine;

@@ -1,0 +1,10 @@
+namespace ThreeKingdomsZhaoyun
+{
+    /// <summary>
+    /// 音乐编号
+    /// </summary>
+    public enum MusicId
+    {
+        Menu = 1,
+    }
+}
