@@ -19,12 +19,17 @@ namespace UnityEngine
 
         public void SetTrigger(string stateName)
         {
-            Engine.Trace(Owner + ": trigger " + stateName);
-            Play(stateName);
+            Enter(stateName, "trigger");
         }
 
         public void Play(string stateName)
         {
+            Enter(stateName, "play");
+        }
+
+        private void Enter(string stateName, string how)
+        {
+            Engine.Trace(Owner + ": " + how + " " + stateName);
             m_State = stateName;
             m_StateTime = ClipTime;
         }
