@@ -28,7 +28,10 @@ namespace ThreeKingdomsZhaoyun
             m_MaxDistance = maxDistance;
         }
 
-        private void Update()
+        /// <summary>
+        /// 在所属物体本帧移动之后再放置标记
+        /// </summary>
+        private void LateUpdate()
         {
             Reset();
             Vector3 offset = transform.position - BornPointUtility.PlayerPosition;

@@ -134,6 +134,7 @@ public class PlayerTests : GameTest
         Assert.True(Logged("event PlayerHpChangeEventArgs MaxHp=100 CurrentHp=93 HpPercent=0.93"));
         Assert.Contains(Engine.Log, l => l == "Player: trigger Attacked1" || l == "Player: trigger Attacked2");
         Assert.True(Logged("sound play Sound/PlayerAttacked.mp3 [Sound]"));
+        Assert.Single(Engine.Log, l => new[] { 40, 41, 42 }.Any(id => l == "sound play Sound/" + id + ".mp3 [Sound]"));
 
         player.PlayerData.HP = 5;
         Host.Execute("anim Monster Attack");
