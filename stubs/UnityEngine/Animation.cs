@@ -1,6 +1,6 @@
 // Stand-in for the engine's animation and drawing components. The animator plays no clips: a
 // trigger or Play puts layer 1 into the state of that name for a short clip time, then back to
-// no state; parameters are kept. Renderers and particle systems only keep their switches.
+// no state; parameters are kept. Renderers keep their switch; particle systems show nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -77,9 +77,12 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
     }
 }
