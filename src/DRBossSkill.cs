@@ -1,27 +1,9 @@
-using GameFramework.DataTable;
-
 namespace ThreeKingdomsZhaoyun
 {
     /// <summary>
-    /// 技能特效表，每行：编号、资源名
+    /// 技能特效表
     /// </summary>
-    public class DRBossSkill : IDataRow
+    public class DRBossSkill : DataRowBase
     {
-        public int Id { get; private set; }
-
-        public string AssetName { get; private set; }
-
-        public bool ParseDataRow(string dataRowString, object userData)
-        {
-            string[] columns = dataRowString.Split('\t');
-            if (columns.Length < 2 || !int.TryParse(columns[0], out int id))
-            {
-                return false;
-            }
-
-            Id = id;
-            AssetName = columns[1];
-            return true;
-        }
     }
 }
