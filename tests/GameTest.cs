@@ -53,7 +53,7 @@ public abstract class GameTest : IDisposable
 
     protected static int Count(string line) => Engine.Log.Count(l => l == line);
 
-    /// <summary>Whether the game asked the Android activity for this call.</summary>
+    /// <summary>How many times the game asked the Android activity for this call.</summary>
     protected static int Android(string call) => Count("android com.unity3d.player.UnityPlayer.currentActivity." + call);
 
     protected static Transform Part(Component root, string path) =>
