@@ -1,5 +1,5 @@
-// Replacement for the GameFramework library's core: the reference pool, the event argument bases
-// and the log. Written from the game's calls.
+// Replacement for the GameFramework library's core: the reference pool, the event argument bases,
+// the log, and the data-table and FSM interfaces. Written from the game's calls.
 using System;
 using System.Collections.Generic;
 

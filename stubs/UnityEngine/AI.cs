@@ -4,11 +4,11 @@ namespace UnityEngine.AI
 {
     public sealed class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
-        public float height = 2f;
-        public float radius = 0.5f;
+        public float speed;
+        public float angularSpeed;
+        public float acceleration;
+        public float height;
+        public float radius;
 
         public Vector3 destination { get; private set; }
 
@@ -22,10 +22,9 @@ namespace UnityEngine.AI
             }
         }
 
-        public bool SetDestination(Vector3 target)
+        public void SetDestination(Vector3 target)
         {
             destination = target;
-            return true;
         }
 
         internal override void EngineUpdate(float deltaTime)

@@ -1,4 +1,5 @@
-// Stand-in for the engine's math types: Vector3, Quaternion, Mathf, Random, Color, Bounds.
+// Stand-in for the engine's math types: Vector3, Quaternion, Mathf, Random (int and float ranges
+// exclude the maximum), Color (only the black that a debug ray names) and Bounds.
 using System;
 
 namespace UnityEngine
@@ -28,7 +29,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -114,7 +114,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The engine's random numbers: int ranges exclude the maximum, float ranges include it.
+    /// The engine's random numbers: int and float ranges both exclude the maximum here.
     /// </summary>
     public static class Random
     {
@@ -131,17 +131,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
-
-        public Color(float r, float g, float b, float a = 1f)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static Color black => new Color(0f, 0f, 0f);
+        public static Color black => new Color();
     }
 
     public struct Bounds

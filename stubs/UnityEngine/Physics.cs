@@ -1,7 +1,8 @@
 // Stand-in for the engine's physics: box and capsule colliders as axis-aligned boxes, the
-// character controller, rigidbodies that fall under gravity onto building-layer colliders,
-// queries (CheckCapsule, OverlapSphere, Raycast) over the live colliders and layer masks, and
-// OnTriggerEnter when a collider first overlaps a trigger collider.
+// character controller, rigidbodies that fall under gravity onto building-layer colliders and
+// slide to rest there by ground friction, queries (CheckCapsule, OverlapSphere, Raycast) over the
+// live colliders and layer masks, and OnTriggerEnter when a collider first overlaps a trigger
+// collider.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,7 +40,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Collider collider;
     }
 
     public sealed class Rigidbody : Component
@@ -147,7 +147,9 @@ namespace UnityEngine
                     if (body.velocity.y <= 0f)
                     {
                         body.transform.position += Vector3.up * (ground.bounds.max.y - own.bounds.min.y);
-                        body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
+                        // Ground friction (the engine's default 0.6) brings the sliding body to rest.
+                        var slide = new Vector3(body.velocity.x, 0f, body.velocity.z);
+                        body.velocity = slide * Math.Max(0f, 1f - 0.6f * -gravity.y * deltaTime / Math.Max(slide.magnitude, 1e-6f));
                     }
                 }
             }

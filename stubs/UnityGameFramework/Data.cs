@@ -1,6 +1,6 @@
 // Replacement for UnityGameFramework's data node, data table and setting components and the
-// VarInt and VarString variables. Settings are saved to a file under the persistent data path
-// and read back on the next start.
+// VarInt and VarString variables. Settings are saved to a file (Settings.dat) under the
+// persistent data path and read back on the next start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +16,6 @@ namespace UnityGameFramework.Runtime
 
         public static implicit operator VarInt(int value) => new VarInt { Value = value };
         public static implicit operator int(VarInt value) => value.Value;
-        public override string ToString() => Value.ToString();
     }
 
     public sealed class VarString
@@ -25,7 +24,6 @@ namespace UnityGameFramework.Runtime
 
         public static implicit operator VarString(string value) => new VarString { Value = value };
         public static implicit operator string(VarString value) => value.Value;
-        public override string ToString() => Value;
     }
 
     public sealed class DataNodeComponent : MonoBehaviour
@@ -48,7 +46,7 @@ namespace UnityGameFramework.Runtime
         /// Makes a table from text: one row a line; empty lines and lines starting with '#' are
         /// skipped.
         /// </summary>
-        public IDataTable<T> CreateDataTable<T>(string content) where T : class, IDataRow, new()
+        public void CreateDataTable<T>(string content) where T : class, IDataRow, new()
         {
             var dataTable = new DataTable<T>();
             foreach (string line in content.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")))
@@ -63,7 +61,6 @@ namespace UnityGameFramework.Runtime
             }
 
             m_DataTables[typeof(T)] = dataTable;
-            return dataTable;
         }
 
         public IDataTable<T> GetDataTable<T>() where T : IDataRow
@@ -83,7 +80,7 @@ namespace UnityGameFramework.Runtime
     {
         private readonly Dictionary<string, string> m_Settings = new Dictionary<string, string>();
 
-        private static string FilePath => Path.Combine(Application.persistentDataPath, "GameFrameworkSetting.dat");
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "Settings.dat");
 
         private void Awake()
         {

@@ -1,5 +1,6 @@
 // Replacement for UnityGameFramework's finite state machine component: one machine per owner
-// type, made of the states it is given.
+// type, created and destroyed; it holds its owner only, since nothing in the game starts a
+// machine or changes its state.
 using System;
 using System.Collections.Generic;
 using GameFramework.Fsm;
@@ -11,32 +12,31 @@ namespace UnityGameFramework.Runtime
     {
         private readonly Dictionary<Type, object> m_Fsms = new Dictionary<Type, object>();
 
-        public IFsm<T> CreateFsm<T>(T owner, params FsmState<T>[] states) where T : class
+        public void CreateFsm<T>(T owner, params FsmState<T>[] states) where T : class
         {
             if (m_Fsms.ContainsKey(typeof(T)))
             {
                 throw new InvalidOperationException("FSM of '" + typeof(T).Name + "' already exists.");
             }
 
-            var fsm = new Fsm<T>(owner, states);
-            m_Fsms.Add(typeof(T), fsm);
-            return fsm;
+            m_Fsms.Add(typeof(T), new Fsm<T>(owner));
         }
 
         public IFsm<T> GetFsm<T>() where T : class => m_Fsms.TryGetValue(typeof(T), out object fsm) ? (IFsm<T>)fsm : null;
 
-        public bool DestroyFsm<T>() where T : class => m_Fsms.Remove(typeof(T));
+        public void DestroyFsm<T>() where T : class
+        {
+            m_Fsms.Remove(typeof(T));
+        }
 
         private sealed class Fsm<T> : IFsm<T> where T : class
         {
-            public Fsm(T owner, FsmState<T>[] states)
+            public Fsm(T owner)
             {
                 Owner = owner;
-                States = states;
             }
 
             public T Owner { get; }
-            public FsmState<T>[] States { get; }
         }
     }
 }
