@@ -6,7 +6,7 @@ namespace ThreeKingdomsZhaoyun
     {
         public static void ShowBullet(this EntityComponent entityComponent, BulletData data)
         {
-            entityComponent.ShowEntity(data.Id, typeof(NormalEntityLogic), "Bullet", data);
+            entityComponent.ShowEntity(data.Id, typeof(Bullet), "Bullet", data);
         }
 
         public static void ShowHitEffect(this EntityComponent entityComponent, EffectData data)

@@ -21,7 +21,8 @@ namespace ThreeKingdomsZhaoyun
             Prefabs.Register("AircraftMonster", AircraftView);
             Prefabs.Register("StageProperty", StagePropertyView);
             Prefabs.Register("FreeMan", FreeManView);
-            foreach (string effect in new[] { "Bullet", "HitEffect", "ThunderSkill", "FrostSkill" })
+            Prefabs.Register("Bullet", BulletView);
+            foreach (string effect in new[] { "HitEffect", "ThunderSkill", "FrostSkill" })
             {
                 Prefabs.Register(effect, () => Node(effect, null, typeof(ParticleSystem)));
             }
@@ -137,14 +138,26 @@ namespace ThreeKingdomsZhaoyun
         }
 
         /// <summary>
-        /// 飞行器不受重力，两侧各一个武器点
+        /// 飞行器不受重力，机头两侧各一个武器点，靠近瞄准线
         /// </summary>
         private static GameObject AircraftView()
         {
             GameObject root = MonsterView("AircraftMonster");
             root.GetComponent<Rigidbody>().isKinematic = true;
-            Node("WeaponPointLeft", root, typeof(WeaponPoint)).transform.localPosition = new Vector3(-1f, 0f, 1f);
-            Node("WeaponPointRight", root, typeof(WeaponPoint)).transform.localPosition = new Vector3(1f, 0f, 1f);
+            Node("WeaponPointLeft", root, typeof(WeaponPoint)).transform.localPosition = new Vector3(-0.3f, 0f, 1f);
+            Node("WeaponPointRight", root, typeof(WeaponPoint)).transform.localPosition = new Vector3(0.3f, 0f, 1f);
+            return root;
+        }
+
+        /// <summary>
+        /// 子弹带一个小的触发碰撞体
+        /// </summary>
+        private static GameObject BulletView()
+        {
+            GameObject root = Node("Bullet", null, typeof(ParticleSystem));
+            BoxCollider trigger = root.AddComponent<BoxCollider>();
+            trigger.isTrigger = true;
+            trigger.size = Vector3.one * 0.2f;
             return root;
         }
 

@@ -83,6 +83,25 @@ public class MonsterTests : GameTest
     }
 
     [Fact]
+    public void AircraftShotsFlyToThePlayerHitItAndHide()
+    {
+        Player player = StartRun();
+        Place(Shown<GroundMonster>(), 100f, 100f);
+        Place(player, 0f, 0f);
+        Shown<AircraftMonster>().transform.position = new Vector3(20f, 40f, 0f);
+        while (!GameEntry.Entity.GetAllLoadedEntities().Any(e => e.EntityAssetName == "Bullet"))
+        {
+            Engine.Frame();
+        }
+
+        int[] shots = GameEntry.Entity.GetAllLoadedEntities().Where(e => e.EntityAssetName == "Bullet").Select(e => e.Id).ToArray();
+        Engine.Frames(90);
+        Assert.Equal(90, player.PlayerData.HP);
+        Assert.True(Logged("event PlayerHpChangeEventArgs MaxHp=100 CurrentHp=95 HpPercent=0.95"));
+        Assert.All(shots, id => Assert.False(GameEntry.Entity.HasEntity(id)));
+    }
+
+    [Fact]
     public void HitLowersHpTellsItsInfoAndShowsTheHitEffect()
     {
         Player player = StartRun();
