@@ -355,7 +355,8 @@ namespace ThreeKingdomsZhaoyun
 
         protected virtual void OnSlowDownStageProperty(object sender, GameEventArgs e)
         {
-
+            MonsterData.MoveSpeed /= 2f;
+            SetSpeed();
         }
 
         public void AttackPlayer()

@@ -21,7 +21,7 @@ namespace ThreeKingdomsZhaoyun
         }
 
         /// <summary>
-        /// 开始一局：玩家、本关的地面怪物和飞行器、一个道具、一个自由人，然后打开战斗界面
+        /// 开始一局：玩家、本关的地面怪物和飞行器、破防和减速两个道具、一个自由人，然后打开战斗界面
         /// </summary>
         public void StartGame()
         {
@@ -70,13 +70,8 @@ namespace ThreeKingdomsZhaoyun
                 ViewableRange = 400f,
                 MoveSpeed = 300f,
             });
-            int stagePropertyId = GameEntry.Entity.GenerateSerialId();
-            GameEntry.Entity.ShowEntity(stagePropertyId, typeof(StageProperty), "StageProperty", new StagePropertyData(stagePropertyId, 4)
-            {
-                MoveSpeed = 0.05f,
-                EffectId = 1,
-                StagePropertyType = StagePropertyType.IgnoreDefense,
-            });
+            ShowStageProperty(1, StagePropertyType.IgnoreDefense);
+            ShowStageProperty(2, StagePropertyType.SlowDown);
             int freeManId = GameEntry.Entity.GenerateSerialId();
             GameEntry.Entity.ShowEntity(freeManId, typeof(FreeMan), "FreeMan", new EntityData(freeManId, 5)
             {
@@ -85,6 +80,17 @@ namespace ThreeKingdomsZhaoyun
             UiToolTipUtility.CurrentLevelEnemyCount = 2;
             GameEntry.Platform.SetReLifeState(true);
             GameEntry.UI.OpenUIForm(UIFormId.BattleForm, this);
+        }
+
+        private static void ShowStageProperty(int effectId, StagePropertyType stagePropertyType)
+        {
+            int stagePropertyId = GameEntry.Entity.GenerateSerialId();
+            GameEntry.Entity.ShowEntity(stagePropertyId, typeof(StageProperty), "StageProperty", new StagePropertyData(stagePropertyId, 4)
+            {
+                MoveSpeed = 0.05f,
+                EffectId = effectId,
+                StagePropertyType = stagePropertyType,
+            });
         }
 
         private static void ShowMonster(Type monsterType, MonsterData monsterData)

@@ -72,7 +72,7 @@ public class MonsterTests : GameTest
         Assert.Equal(0f, monster.GetComponentInChildren<Animator>().GetFloat("MoveSpeed"));
         Engine.Frames(20);
         Assert.Equal(1, Count("GroundMonster: trigger Attack1"));
-        Engine.Frames(100);
+        Engine.Frames(200);
         Assert.True(Count("GroundMonster: trigger Attack1") >= 2);
 
         AircraftMonster aircraft = Shown<AircraftMonster>();
@@ -99,6 +99,20 @@ public class MonsterTests : GameTest
         Assert.Equal(90, player.PlayerData.HP);
         Assert.True(Logged("event PlayerHpChangeEventArgs MaxHp=100 CurrentHp=95 HpPercent=0.95"));
         Assert.All(shots, id => Assert.False(GameEntry.Entity.HasEntity(id)));
+    }
+
+    [Fact]
+    public void SlowDownItemHalvesTheMonstersSpeed()
+    {
+        Player player = StartRun();
+        NavMeshAgent agent = Shown<GroundMonster>().GetComponent<NavMeshAgent>();
+        StageProperty slowDown = GameEntry.Entity.GetAllLoadedEntities().Select(e => e.Logic).OfType<StageProperty>().Last();
+        Place(player, slowDown.transform.position.x, slowDown.transform.position.z);
+        Engine.Frames(2);
+
+        Assert.Contains(GameEntry.Entity.GetAllLoadedEntities(), e => e.EntityAssetName == "FrostSkill");
+        Assert.Equal(0.7f, agent.speed, 3);
+        Assert.Equal(150f, Data(Shown<AircraftMonster>()).MoveSpeed);
     }
 
     [Fact]

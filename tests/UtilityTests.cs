@@ -24,18 +24,10 @@ public class UtilityTests : GameTest
         Place(player, item.transform.position.x, item.transform.position.z);
         Engine.Frames(2);
         Assert.True(player.IsIgnoreDefense());
-        Assert.Null(Shown<StageProperty>());
+        Assert.False(GameEntry.Entity.HasEntity(item.Id));
         Assert.Equal(1, Engine.Log.Count(l => l.StartsWith("entity hide StageProperty")));
         UnityGameFramework.Runtime.Entity skill = GameEntry.Entity.GetAllLoadedEntities().Single(e => e.EntityAssetName == "ThunderSkill");
         Assert.Same(player.PlayerAnimator.transform, skill.transform.parent);
-
-        int id = GameEntry.Entity.GenerateSerialId();
-        GameEntry.Entity.ShowEntity(id, typeof(StageProperty), "StageProperty",
-            new StagePropertyData(id, 4) { EffectId = 2, StagePropertyType = StagePropertyType.SlowDown });
-        Place(player, Shown<StageProperty>().transform.position.x, Shown<StageProperty>().transform.position.z);
-        Engine.Frames(2);
-        Assert.True(Logged("event PlayerSlowDownEventArgs"));
-        Assert.Contains(GameEntry.Entity.GetAllLoadedEntities(), e => e.EntityAssetName == "FrostSkill");
     }
 
     [Fact]
