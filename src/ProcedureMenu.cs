@@ -1,4 +1,6 @@
 using System;
+using GameFramework;
+using GameFramework.Event;
 using UnityGameFramework.Runtime;
 
 namespace ThreeKingdomsZhaoyun
@@ -10,8 +12,17 @@ namespace ThreeKingdomsZhaoyun
     {
         public GameMode CurrentGameMode { get; private set; }
 
+        /// <summary>
+        /// 本局已经结束；没有复活机会的死亡会连续发送两次游戏结束事件，只提示一次
+        /// </summary>
+        private bool isGameOver;
+
+        private BattleForm battleForm;
+
         public void OnEnter()
         {
+            GameEntry.Event.Subscribe(GameOverEventArgs.EventId, OnGameOver);
+            GameEntry.Event.Subscribe(OpenUIFormSuccessEventArgs.EventId, OnOpenUiFormSuccess);
             GameEntry.UI.OpenUIForm(UIFormId.MenuForm, this);
         }
 
@@ -25,6 +36,7 @@ namespace ThreeKingdomsZhaoyun
         /// </summary>
         public void StartGame()
         {
+            isGameOver = false;
             BornPointUtility.Init();
             int playerId = GameEntry.Entity.GenerateSerialId();
             // 怪物根据这个编号找到玩家
@@ -80,6 +92,68 @@ namespace ThreeKingdomsZhaoyun
             UiToolTipUtility.CurrentLevelEnemyCount = 2;
             GameEntry.Platform.SetReLifeState(true);
             GameEntry.UI.OpenUIForm(UIFormId.BattleForm, this);
+        }
+
+        private void OnGameOver(object sender, GameEventArgs e)
+        {
+            if (isGameOver)
+            {
+                return;
+            }
+
+            isGameOver = true;
+            GameEntry.UI.OpenUIForm(UIFormId.TipsForm, this);
+        }
+
+        /// <summary>
+        /// 只处理以本流程打开的界面：记下战斗界面，给结束提示界面填上再来一局和返回菜单
+        /// </summary>
+        private void OnOpenUiFormSuccess(object sender, GameEventArgs e)
+        {
+            OpenUIFormSuccessEventArgs ne = (OpenUIFormSuccessEventArgs)e;
+            if (ne.UserData != this)
+            {
+                return;
+            }
+
+            if (ne.UIForm.Logic is BattleForm)
+            {
+                battleForm = (BattleForm)ne.UIForm.Logic;
+            }
+            else if (ne.UIForm.Logic is TipsForm)
+            {
+                ((TipsForm)ne.UIForm.Logic).Refresh("游戏结束！", "再来一局", RestartGame, "返回菜单", ReturnToMenu);
+            }
+        }
+
+        /// <summary>
+        /// 立即发送事件，新一局的玩家（可能是对象池里的同一个）不会收到
+        /// </summary>
+        private void RestartGame()
+        {
+            GameEntry.Event.FireNow(this, ReferencePool.Acquire<RestartGameEventArgs>());
+            LeaveGame();
+            StartGame();
+        }
+
+        private void ReturnToMenu()
+        {
+            GameEntry.Event.FireNow(this, ReferencePool.Acquire<ReturnToMenuEventArgs>());
+            LeaveGame();
+            GameEntry.UI.OpenUIForm(UIFormId.MenuForm, this);
+        }
+
+        /// <summary>
+        /// 隐藏本局还显示着的实体（道具、自由人、特效、子弹），关闭战斗界面
+        /// </summary>
+        private void LeaveGame()
+        {
+            foreach (UnityGameFramework.Runtime.Entity entity in GameEntry.Entity.GetAllLoadedEntities())
+            {
+                GameEntry.Entity.HideEntity(entity.Id);
+            }
+
+            battleForm.Close(true);
         }
 
         private static void ShowStageProperty(int effectId, StagePropertyType stagePropertyType)
