@@ -60,6 +60,7 @@ public class MenuTests : GameTest
     [Fact]
     public void StoryModeOpensTheLevelFormWhoseStartButtonStartsTheRun()
     {
+        Procedure.SetCurrentGameMode(GameMode.Survival);
         Host.Execute("click MenuForm.OnStartGameBtnClick");
         UnityEngine.Engine.Frames(1);
 
@@ -67,7 +68,7 @@ public class MenuTests : GameTest
         Assert.NotNull(Form<LevelForm>());
         Assert.Equal(GameMode.Simple, Procedure.CurrentGameMode);
         Host.Execute("click LevelForm.OnStartBtnClick");
-        Assert.NotNull(Shown<Player>());
+        Assert.Equal(Shown<Player>().Id, (int)GameEntry.DataNode.GetData<VarInt>("PlayerId"));
     }
 
     [Fact]
@@ -97,6 +98,7 @@ public class MenuTests : GameTest
         Image image = Part<Image>(menu, "Gifts/GiftContent");
         foreach (string button in new[] { "OnOpenGiftPackageBtnClick", "OnCloseGiftBtnClick" })
         {
+            Part(menu, "StartGiftsBtn").gameObject.SetActive(true);
             Host.Execute("click MenuForm.OnStartGiftBtnClick");
             Assert.False(Part(menu, "StartGiftsBtn").gameObject.activeSelf);
             Assert.Equal(("惊雷斩", "gift_1"), (text.text, image.sprite.name));

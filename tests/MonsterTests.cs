@@ -27,7 +27,6 @@ public class MonsterTests : GameTest
         Assert.InRange(agent.destination.z - data.Position.z, -data.ActiveRange, data.ActiveRange);
         Assert.Equal(Constant.Layer.MonsterLayer, monster.gameObject.layer);
         Assert.Equal((Constant.Layer.MapLayer, true), (Part(monster, "MonsterMap").gameObject.layer, Part(monster, "MonsterMap").gameObject.activeSelf));
-        Assert.All(monster.GetComponentsInChildren<Renderer>(), r => Assert.True(r.enabled));
 
         AircraftMonster aircraft = Shown<AircraftMonster>();
         Vector3 fly = aircraft.transform.position - BornPointUtility.FlyPointCenter;

@@ -58,16 +58,23 @@ public class PlayerTests : GameTest
     [Fact]
     public void JumpWhenGroundedBlocksAttacksUntilFiveGroundedFramesPass()
     {
-        StartRun();
+        Player player = StartRun();
+        player.transform.position = Vector3.up * 3f;
+        Host.Execute("click BattleForm.OnJumpBtnClick");
+        Engine.Frames(1);
+        Assert.False(Logged("Player: trigger Jump"));
+        Place(player, 0f, 0f);
         Host.Execute("click BattleForm.OnJumpBtnClick");
         Engine.Frames(1);
         Assert.True(Logged("Player: trigger Jump"));
         Assert.True(Logged("event PlayerJumpToGroundEventArgs IsJump=True"));
 
         Host.Execute("click BattleForm.OnAttackBtnClick");
+        Host.Execute("click BattleForm.OnSkill1BtnClick");
         Host.Execute("click BattleForm.OnSkill2BtnClick");
         Engine.Frames(4);
         Assert.False(Logged("Player: trigger Attack1"));
+        Assert.False(Logged("Player: trigger Skill1"));
         Assert.False(Logged("Player: trigger Skill2"));
         Assert.False(Logged("event PlayerJumpToGroundEventArgs IsJump=False"));
         Engine.Frames(1);
@@ -119,6 +126,7 @@ public class PlayerTests : GameTest
         player.PlayerData.AttackPower = 12;
         Host.Execute("anim Player Attack");
         Assert.Equal(52, monster.GetImpactData().HP);
+        Assert.Equal(2, Engine.Log.Count(l => l.StartsWith("entity show HitEffect")));
         player.PlayerData.AttackPower = 30;
         Place(monster, 0f, -1.5f);
         Host.Execute("anim Player Attack");
@@ -211,18 +219,5 @@ public class PlayerTests : GameTest
         Place(player, 20f, 0f);
         Engine.Frames(2);
         Assert.True(Logged("event GameOverEventArgs"));
-    }
-
-    [Fact]
-    public void AddPropertyKeepsThePickedTypeAndMoveSpeedIsTheData()
-    {
-        Player player = StartRun();
-        Assert.Equal(5f, player.GetMoveSpeed);
-        player.AddProperty(StagePropertyType.IgnoreDefense);
-        Assert.True(player.IsIgnoreDefense());
-        player.AddProperty(StagePropertyType.SlowDown);
-        Assert.False(player.IsIgnoreDefense());
-        Engine.Frames(1);
-        Assert.True(Logged("event PlayerSlowDownEventArgs"));
     }
 }

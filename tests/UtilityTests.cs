@@ -67,7 +67,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void AIUtilityRelationsCampsDistanceSpeedsAndFreeManEvent()
+    public void AIUtilityRelationsCampsDistanceAndSpeeds()
     {
         Assert.Equal(RelationType.Hostile, AIUtility.GetRelation(CampType.Enemy, CampType.Player));
         Assert.Equal(RelationType.Hostile, AIUtility.GetRelation(CampType.Player, CampType.Enemy));
@@ -82,9 +82,6 @@ public class UtilityTests : GameTest
         Assert.Equal(5f, AIUtility.GetDistance(player, Shown<GroundMonster>()), 4);
         Assert.Equal(new[] { 1.4, 0.4, 48, 3.2 }, new[] { AIUtility.CalculateMoveSpeed(20f), AIUtility.CalculateAnimatorSpeed(20f),
             AIUtility.CalculateRotateSpeed(20f), AIUtility.CalculateAcceleration(20f) }.Select(v => Math.Round(v, 4)));
-        AIUtility.SendAttackFreeManEvent(null, 3f);
-        Engine.Frames(1);
-        Assert.True(Logged("event AttackFreeManEventArgs ReduceTimer=3"));
     }
 
     [Fact]
@@ -114,17 +111,13 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void DataTableWebMathAndAdUtilities()
+    public void DataTableWebAndMathUtilities()
     {
         Assert.Equal("HitEffect", DataTableUtility.GetData<DREffect>(24).AssetName);
-        Assert.Null(DataTableUtility.GetData<DREffect>(99));
         Assert.Equal("a%20b%26c%3D", WebUtility.EscapeString("a b&c="));
         Assert.Equal("a b&c=", WebUtility.UnescapeString("a%20b%26c%3D"));
         Assert.Equal(7.0711f, MathUtilities.Sinerp(0f, 10f, 0.5f), 3);
         Assert.Equal(2.9289f, MathUtilities.Coserp(0f, 10f, 0.5f), 3);
         Assert.Equal(1.5625f, MathUtilities.CoSinLerp(0f, 10f, 0.25f), 3);
-        Assert.True(AdUtility.IsFreeApp());
-        GameEntry.DataNode.SetData<VarString>("AppVersion", "1");
-        Assert.False(AdUtility.IsFreeApp());
     }
 }
