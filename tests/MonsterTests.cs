@@ -88,12 +88,12 @@ public class MonsterTests : GameTest
         Place(Shown<GroundMonster>(), 100f, 100f);
         Place(player, 0f, 0f);
         Shown<AircraftMonster>().transform.position = new Vector3(20f, 40f, 0f);
-        while (!GameEntry.Entity.GetAllLoadedEntities().Any(e => e.EntityAssetName == "Bullet"))
+        while (Shown<Bullet>() == null)
         {
             Engine.Frame();
         }
 
-        int[] shots = GameEntry.Entity.GetAllLoadedEntities().Where(e => e.EntityAssetName == "Bullet").Select(e => e.Id).ToArray();
+        int[] shots = GameEntry.Entity.GetAllLoadedEntities().Select(e => e.Logic).OfType<Bullet>().Select(b => b.Id).ToArray();
         Engine.Frames(90);
         Assert.Equal(90, player.PlayerData.HP);
         Assert.True(Logged("event PlayerHpChangeEventArgs MaxHp=100 CurrentHp=95 HpPercent=0.95"));

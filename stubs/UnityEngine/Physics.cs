@@ -148,8 +148,7 @@ namespace UnityEngine
                     {
                         body.transform.position += Vector3.up * (ground.bounds.max.y - own.bounds.min.y);
                         // Ground friction (the engine's default 0.6) brings the sliding body to rest.
-                        var slide = new Vector3(body.velocity.x, 0f, body.velocity.z);
-                        body.velocity = slide * Math.Max(0f, 1f - 0.6f * -gravity.y * deltaTime / Math.Max(slide.magnitude, 1e-6f));
+                        body.velocity = Vector3.MoveTowards(new Vector3(body.velocity.x, 0f, body.velocity.z), Vector3.zero, 0.6f * -gravity.y * deltaTime);
                     }
                 }
             }
