@@ -387,8 +387,7 @@ namespace ThreeKingdomsZhaoyun
             {
                 if (!GameEntry.Platform.IsAllowReLife)
                 {
-                    // Without relife, GameOver fires here and again from WaitToDie once grounded.
-                    GameEntry.Event.Fire(this, ReferencePool.Acquire<GameOverEventArgs>());
+                    // Without relife, WaitToDie fires GameOver once grounded.
                     StartCoroutine(WaitToDie());
                 }
                 else

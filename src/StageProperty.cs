@@ -57,7 +57,7 @@ namespace ThreeKingdomsZhaoyun
             if (co.gameObject.tag == "Player")
             {
                 Player player = co.gameObject.GetComponent<Player>();
-                Transform parent = player.gameObject.GetComponentInChildren<Animator>().transform;
+                Transform parent = co.gameObject.GetComponentInChildren<Animator>().transform;
                 var dataTable = GameEntry.DataTable.GetDataTable<DRBossSkill>();
                 // EffectId must be a DRBossSkill row id.
                 DRBossSkill drBossSkill = dataTable.GetDataRow(stagePropertyData.EffectId);

@@ -170,11 +170,11 @@ public class PlayerTests : GameTest
         Assert.True(Logged("Player: trigger Die"));
         Assert.True(Logged("sound play Sound/PlayerDie.mp3 [Sound]"));
         Engine.Frames(1);
-        Assert.Equal(1, Count("event GameOverEventArgs"));
+        Assert.Equal(0, Count("event GameOverEventArgs"));
         Assert.False(player.GetComponent<CharacterController>().enabled);
 
         Engine.Frames(10);
-        Assert.Equal(2, Count("event GameOverEventArgs"));
+        Assert.Equal(1, Count("event GameOverEventArgs"));
         Assert.Null(Shown<Player>());
         Assert.Null(Form<TipsSmallForm>());
     }

@@ -21,7 +21,7 @@ public class StartTests : GameTest
         player.PlayerData.HP = 1;
         Host.Execute("anim Monster Attack");
         Engine.Frames(12);
-        Assert.Equal(2, Count("event GameOverEventArgs"));
+        Assert.Equal(1, Count("event GameOverEventArgs"));
         Assert.Equal(1, Count("form open TipsForm"));
         TipsForm tips = Form<TipsForm>();
         Assert.Equal(("游戏结束！", "再来一局", "返回菜单"),
