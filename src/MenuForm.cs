@@ -50,10 +50,10 @@ namespace ThreeKingdomsZhaoyun
             // Runs once per form instance, so the start gift button is shown or hidden only when
             // the form is first created, not on every open.
             CheckAppVersion();
-            int versionNumber = GameEntry.DataNode.GetData<VarInt>("Setting.AppPlatform");
+            int appPlatform = GameEntry.DataNode.GetData<VarInt>("Setting.AppPlatform");
             // Platforms other than Oppo, Vivo and HuaWei fall through the switch and keep whatever
             // title sprite the prefab already has.
-            ChangeUiByAppPlatform(EnumUtility.IntConvertToEnum<PlatformType>(versionNumber));
+            ChangeUiByAppPlatform(EnumUtility.IntConvertToEnum<PlatformType>(appPlatform));
         }
 
         protected override void OnOpen(object userData)

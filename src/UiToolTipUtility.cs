@@ -24,11 +24,11 @@ namespace ThreeKingdomsZhaoyun
         }
 
         //敌人杀完提示
-        public static void ShowTooltip(object sender, int tooltipString, float showTime = 5f)
+        public static void ShowTooltip(object sender, int killedEnemyCount, float showTime = 5f)
         {
             var ne = ReferencePool.Acquire<ShowTooltipEventArgs>();
             // For example, 3 with 10 enemies in the level shows "3/10".
-            ne.Fill(tooltipString + "/" + CurrentLevelEnemyCount, showTime);
+            ne.Fill(killedEnemyCount + "/" + CurrentLevelEnemyCount, showTime);
             GameEntry.Event.Fire(sender, ne);//界面显示的时间
         }
     }
