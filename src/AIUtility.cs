@@ -86,8 +86,7 @@ namespace ThreeKingdomsZhaoyun
                     //是否破防
                     if (attacker.IsIgnoreDefense())
                     {
-                        int currentDamage1 = attacker.GetImpactData().Attack;
-                        other.ApplyDamage(attacker, currentDamage1, forceType, force);
+                        other.ApplyDamage(attacker, attacker.GetImpactData().Attack, forceType, force);
                     }
                     else
                     {

@@ -37,7 +37,7 @@ namespace ThreeKingdomsZhaoyun
                 // no Player component, so Patrol does nothing.
                 if (!playerTransform)
                 {
-                    int playerId = (int)GameEntry.DataNode.GetData<VarInt>("PlayerId");
+                    int playerId = GameEntry.DataNode.GetData<VarInt>("PlayerId");
                     Entity entity = GameEntry.Entity.GetEntity(playerId);
                     if (entity)
                     {
@@ -236,15 +236,13 @@ namespace ThreeKingdomsZhaoyun
             if ((nma.remainingDistance < MonsterData.PatrolMinDeviation && Vector3.Distance(CachedTransform.position, nextPos) < MonsterData.PatrolMinDeviation) ||
                 HitCollider())
             {
-                Vector3 nextVec = GetRandomPos();
-                nextPos = nextVec;
-                nma.SetDestination(nextVec);
+                nextPos = GetRandomPos();
+                nma.SetDestination(nextPos);
             }
             else if (!HitCollider() && nma.remainingDistance < MonsterData.PatrolMinDeviation)
             {
-                Vector3 nextVec = GetRandomPos();
-                nextPos = nextVec;
-                nma.SetDestination(nextVec);
+                nextPos = GetRandomPos();
+                nma.SetDestination(nextPos);
             }
             animator.SetFloat("MoveSpeed", 1);
         }
@@ -393,8 +391,7 @@ namespace ThreeKingdomsZhaoyun
         {
             // The ray starts slightly above the pivot and only looks 2 units ahead, on the
             // building layer only.
-            bool hitBuilding = Physics.Raycast(CachedTransform.position + Vector3.up * 0.05f, CachedTransform.forward, 2f, 1 << Constant.Layer.BuildingLayer);
-            return hitBuilding;
+            return Physics.Raycast(CachedTransform.position + Vector3.up * 0.05f, CachedTransform.forward, 2f, 1 << Constant.Layer.BuildingLayer);
         }
         /// <summary>
         /// Picks a point in a square of half-width ActiveRange around the spawn, at the spawn
